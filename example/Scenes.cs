@@ -16,7 +16,7 @@ public sealed class MainScene
     public AudioManager audioManager;
     public CustomAdManager adManager;
     public readonly Dictionary<string, GameObject> screens = new Dictionary<string, GameObject>();
-    public Button playButton, resultNextButton, resultHomeButton, pauseButton, pauseHomeButton, creditsHomeButton;
+    public Button playButton, selectHomeButton, resultNextButton, resultHomeButton, pauseButton, pauseHomeButton, creditsHomeButton;
     public Button muteButton, unmuteButton, noAdsButton, moreGamesButton, websiteButton, mediationTestButton, debugTextButton;
     public Button videoRewardButton, restartButton;
     public readonly List<Button> levelButtons = new List<Button>();
@@ -43,8 +43,9 @@ public static class Scenes
     public static readonly string[] JumpButtons = { "JumpBottom", "JumpMiddle", "JumpTop" };
     public static readonly string[] Sounds = { "MenuMusic", "LevelSelectMusic", "LevelMusic", "EndLevelMusic", "PurrBottom", "PurrMiddle", "PurrTop" };
 
-    /// <summary>The last main scene built.</summary>
+    /// <summary>The last main scene built, and the splash scene's logo.</summary>
     public static MainScene main;
+    public static Image logo;
 
     public static void Register()
     {
@@ -55,7 +56,7 @@ public static class Scenes
     static void BuildSplash()
     {
         var logo = Make("Logo");
-        Add<FadeInAndOut>(logo, "fadeinWait", 0.2f, "fadeoutWait", 0.5f, "fadeTime", 0.5f, "img", Add<Image>(logo), "startAtZero", true);
+        Add<FadeInAndOut>(logo, "fadeinWait", 0.2f, "fadeoutWait", 0.5f, "fadeTime", 0.5f, "img", Scenes.logo = Add<Image>(logo), "startAtZero", true);
         var loader = Make("Loader");
         Animator anim = Anim(loader, Clip("Transition", 1f, "Trans", 0.5f));
         Add<LoadSceneAsync>(loader, "levelName", Main, "waitTime", 1.5f, "animHelper", Add<TransitionAnimHelper>(loader, "anim", anim), "anim", anim);
@@ -123,7 +124,7 @@ public static class Scenes
         s.endlessResultScreen = Make("EndlessResult", canvas.transform, active: false);
         s.endlessScoreText = Add<Text>(Make("Score", s.endlessResultScreen.transform));
         var gm = Make("GameManager");
-        s.gameManager = Add<GameManager>(gm, "fakeTransitionAnim", s.fakeTransition, "animHelper", Add<TransitionAnimHelper>(fake, "anim", s.fakeTransition),
+        s.gameManager = Add<GameManager>(gm, "fakeTransitionAnim", s.fakeTransition, "animHelper", Add<TransitionAnimHelper>(fake, "anim", s.fakeTransition), "levelResetTime", 1f,
             "pauseButton", s.pauseButton.gameObject, "debugText", Add<Text>(gm), "playerTransform", playerRoot.transform, "resultScreen", s.endlessResultScreen);
         GameManager gameManager = s.gameManager;
         Transform endless = s.endlessResultScreen.transform;
@@ -157,6 +158,7 @@ public static class Scenes
 
         // Level select: one button and coin best per level.
         Transform select = s.screens[State.ST_LEVELSELECT].transform;
+        s.selectHomeButton = Btn("HomeButton", select, () => st.TransitionToState(State.ST_HOME));
         var buttons = new List<LevelButton>();
         var sprites = new List<Sprite>();
         for (int i = 0; i < s.levels.Count; i++)
@@ -269,9 +271,9 @@ public static class Scenes
             s.proyectil = Add<Proyectil>(blade, "anim", Anim(blade, Clip("Shoot", 1.5f, "StartedFlight", 1f, "FinishedFlight", 1.5f)),
                 "playerSpeed", PlayerSpeed, "triggerDetector", detector.transform, "sprites", sprites, "right", false);
             Add<ProyectilEditorHelper>(blade, "proy", s.proyectil);
-            var hazard = Make("Hazard", root.transform, 13, 0.5f);
+            var hazard = Make("Hazard", root.transform, 13, 1.5f);
             hazard.tag = "Hazard";
-            Box(hazard, 0.5f, 1f, true);
+            Box(hazard, 0.5f, 3f, true);
         }
         var meta = Make("Meta", root.transform, 20, 0.5f);
         Box(meta, 0.5f, 1f, true);
@@ -312,7 +314,7 @@ public static class Scenes
             tiers.Add(modules);
         }
         Add<PoolingLevelTiles>(root, "firstAnchor", Make("FirstAnchor", root.transform).transform, "modulesSpawnDistance", 6f, "modulesDespawnDistance", 2f,
-            "easyModules", tiers[0], "midModules", tiers[1], "hardModules", tiers[2], "timeToMidModules", 4f, "timeToHardModules", 8f);
+            "easyModules", tiers[0], "midModules", tiers[1], "hardModules", tiers[2], "timeToMidModules", 6f, "timeToHardModules", 10f);
         s.levels.Add(new Level { levelObject = root, coins = 0, endless = true });
         s.coins.Add(new List<Coin>());
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Heyzap ad SDK. Once started, Fetch makes an ad of that kind available; Show hands
 // the listener "show" and then "hide" (a rewarded video "incentivized_result_complete" before "hide")
-// on later frames, never inside Show; showing with no ad available hands it "failed". No ad is shown.
+// on later frames, never inside Show; showing with no ad available hands it "failed". An ad is not
+// shown but written out.
 using System;
 using UnityEngine;
 
@@ -33,6 +34,7 @@ namespace Heyzap
             }
             Host.Later(() =>
             {
+                Console.WriteLine("Heyzap ad shown: " + tag);
                 Tell("show", tag);
                 Host.Later(() =>
                 {
