@@ -124,19 +124,18 @@ public class RuleTests
         s = Start();
         Host.Run(61f);
         Open(s, s.playButton, State.ST_LEVELSELECT);
+        Open(s, s.levelButtons[0], State.ST_GAMEPLAY);
+        RunUntil(() => Time.timeScale < 1f, 20);
+        Assert.False(s.adManager.ShouldShowAd());
+
+        Open(s, s.pauseButton, State.ST_PAUSE);
+        Open(s, s.pauseHomeButton, State.ST_HOME);
+        Open(s, s.playButton, State.ST_LEVELSELECT);
         Open(s, s.levelButtons[2], State.ST_GAMEPLAY);
         Assert.False(s.adManager.ShouldShowAd());
         RunUntil(() => Time.timeScale < 1f);
         Assert.True(s.adManager.ShouldShowAd());
         SaveManager.NoAds = true;
-        Assert.False(s.adManager.ShouldShowAd());
-        SaveManager.NoAds = false;
-
-        Open(s, s.pauseButton, State.ST_PAUSE);
-        Open(s, s.pauseHomeButton, State.ST_HOME);
-        Open(s, s.playButton, State.ST_LEVELSELECT);
-        Open(s, s.levelButtons[0], State.ST_GAMEPLAY);
-        RunUntil(() => Time.timeScale < 1f, 20);
         Assert.False(s.adManager.ShouldShowAd());
     }
 
