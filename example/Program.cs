@@ -12,7 +12,6 @@ public static class Program
     {
         Scenes.Register();
         Host.LoadScene(Scenes.Splash);
-        Console.WriteLine("Splash: the logo fades in and out while the main scene loads");
         RunUntil(() => Screen() == State.ST_HOME, 10);
 
         MainScene s = Scenes.main;

@@ -27,7 +27,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        public float normalizedTime;
 
         public bool IsName(string name) { return state == name; }
     }
@@ -53,9 +52,7 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 
         /// <summary>Jumps to a state at a normalized time; its clip plays on from there, without the events it skipped.</summary>
         public void Play(string stateName, int layer, float normalizedTime)
@@ -68,11 +65,7 @@ namespace UnityEngine
                         Start(clip, normalizedTime * clip.length);
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-        {
-            float length = playing != null ? playing.length : 1f;
-            return new AnimatorStateInfo { state = state, normalizedTime = playing != null ? elapsed / length : 1f };
-        }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state }; }
 
         void Start(AnimationClip clip, float at)
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, K }
+    public enum KeyCode { K }
 
     /// <summary>A press made through Host lasts for the one frame that follows it.</summary>
     public static class Input
@@ -144,7 +144,6 @@ namespace UnityEngine
     {
         internal string sceneName;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation = true;
     }
 
