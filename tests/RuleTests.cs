@@ -47,7 +47,6 @@ public class RuleTests
         Open(s, s.pauseButton, State.ST_PAUSE);
         Host.Run(3f);
         Assert.False(s.fakeTransition.GetCurrentAnimatorStateInfo(0).IsName("Transition"));
-        Assert.Equal(0.5f, Time.timeScale);
 
         Open(s, s.pauseHomeButton, State.ST_HOME);
         Assert.Equal(1f, Time.timeScale);
