@@ -11,12 +11,11 @@ using UnityEngine.UI;
 public sealed class MainScene
 {
     public StateTransition stateTransition;
-    public GameManager gameManager;
     public LevelManager levelManager;
     public AudioManager audioManager;
     public CustomAdManager adManager;
     public readonly Dictionary<string, GameObject> screens = new Dictionary<string, GameObject>();
-    public Button playButton, selectHomeButton, resultNextButton, resultHomeButton, pauseButton, pauseHomeButton, creditsHomeButton;
+    public Button playButton, selectHomeButton, resultNextButton, resultHomeButton, pauseButton, pauseHomeButton;
     public Button muteButton, unmuteButton, noAdsButton, moreGamesButton, websiteButton, mediationTestButton, debugTextButton;
     public Button videoRewardButton, restartButton;
     public readonly List<Button> levelButtons = new List<Button>();
@@ -30,8 +29,6 @@ public sealed class MainScene
     public readonly Platformer[] cats = new Platformer[3];
     public readonly List<Level> levels = new List<Level>();
     public readonly List<List<Coin>> coins = new List<List<Coin>>();
-    public readonly List<Checkpoint> checkpoints = new List<Checkpoint>();
-    public Proyectil proyectil;
     public readonly List<LevelModule> modules = new List<LevelModule>();
 }
 
@@ -124,9 +121,8 @@ public static class Scenes
         s.endlessResultScreen = Make("EndlessResult", canvas.transform, active: false);
         s.endlessScoreText = Add<Text>(Make("Score", s.endlessResultScreen.transform));
         var gm = Make("GameManager");
-        s.gameManager = Add<GameManager>(gm, "fakeTransitionAnim", s.fakeTransition, "animHelper", Add<TransitionAnimHelper>(fake, "anim", s.fakeTransition), "levelResetTime", 1f,
+        GameManager gameManager = Add<GameManager>(gm, "fakeTransitionAnim", s.fakeTransition, "animHelper", Add<TransitionAnimHelper>(fake, "anim", s.fakeTransition), "levelResetTime", 1f,
             "pauseButton", s.pauseButton.gameObject, "debugText", Add<Text>(gm), "playerTransform", playerRoot.transform, "resultScreen", s.endlessResultScreen);
-        GameManager gameManager = s.gameManager;
         Transform endless = s.endlessResultScreen.transform;
         s.videoRewardButton = Btn("VideoButton", endless, null);
         var revive = Add<ContinueFromResultScreenEndless>(s.endlessResultScreen, "videoRewardButton", s.videoRewardButton.gameObject);
@@ -197,7 +193,7 @@ public static class Scenes
         Btn("ResumeButton", pause, () => st.TransitionToState(State.ST_GAMEPLAY));
         s.pauseHomeButton = Btn("HomeButton", pause, () => { gameManager.GoingHome(); st.TransitionToState(State.ST_HOME); });
         Transform credits = s.screens[State.ST_CREDITS].transform;
-        s.creditsHomeButton = Btn("HomeButton", credits, () => st.TransitionToState(State.ST_HOME));
+        Btn("HomeButton", credits, () => st.TransitionToState(State.ST_HOME));
         s.mediationTestButton = Btn("MediationTestButton", credits, () => CustomAdManager.instance.ShowMediationTest());
         s.debugTextButton = Btn("DebugTextButton", credits, () => CustomAdManager.instance.ToggleDebugText());
         return s;
@@ -255,7 +251,7 @@ public static class Scenes
             coins.Add(Add<Coin>(coin));
         }
         s.coins.Add(coins);
-        s.checkpoints.Add(Checkpoint(root.transform, 5));
+        Checkpoint(root.transform, 5);
         var ghost = Make("Fantasma", root.transform, 9, 4);
         Add<Fantasma>(ghost, "verticalRange", 0.3f, "opacityRange", 0.2f, "sprite", Add<SpriteRenderer>(ghost));
         Add<Parallaxing>(Make("Background", root.transform, 0, 5), "parallaxFactor", 0.5f);
@@ -268,9 +264,9 @@ public static class Scenes
             var sprites = new GameObject[3];
             for (int i = 0; i < 3; i++)
                 sprites[i] = Make(((Proyectil.SpriteType)i).ToString(), blade.transform);
-            s.proyectil = Add<Proyectil>(blade, "anim", Anim(blade, Clip("Shoot", 1.5f, "StartedFlight", 1f, "FinishedFlight", 1.5f)),
+            Proyectil proyectil = Add<Proyectil>(blade, "anim", Anim(blade, Clip("Shoot", 1.5f, "StartedFlight", 1f, "FinishedFlight", 1.5f)),
                 "playerSpeed", PlayerSpeed, "triggerDetector", detector.transform, "sprites", sprites, "right", false);
-            Add<ProyectilEditorHelper>(blade, "proy", s.proyectil);
+            Add<ProyectilEditorHelper>(blade, "proy", proyectil);
             var hazard = Make("Hazard", root.transform, 13, 1.5f);
             hazard.tag = "Hazard";
             Box(hazard, 0.5f, 3f, true);

@@ -95,12 +95,13 @@ namespace UnityEngine
         internal static void Step()
         {
             List<BoxCollider2D> boxes = Active();
+            bool[] hasBody = boxes.ConvertAll(box => box.attachedRigidbody != null).ToArray();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     BoxCollider2D a = boxes[i], b = boxes[j];
-                    if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null)
+                    if ((a.isTrigger || b.isTrigger) && (hasBody[i] || hasBody[j])
                         && a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y)
                         now.Add((a, b));
                 }
