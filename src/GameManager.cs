@@ -161,8 +161,9 @@ public class GameManager : MonoBehaviour
 			HideresultScreen();
 			onGameplay = false;
 			// Cancels a pending StartFakeTransition so leaving gameplay during the death pause
-			// does not restart the level.
+			// does not restart the level, and restores the normal speed that it would have restored.
 			CancelInvoke();
+			Time.timeScale = 1.0f;
 			fakeTransitionAnim.gameObject.SetActive( false );
 
 		}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Game;
 
@@ -48,6 +49,12 @@ public class RuleTests
         Host.Run(3f);
         Assert.False(s.fakeTransition.GetCurrentAnimatorStateInfo(0).IsName("Transition"));
 
+        Open(s, Child(s.screens[State.ST_PAUSE], "ResumeButton").GetComponent<Button>(), State.ST_GAMEPLAY);
+        Assert.Equal(1f, Time.timeScale);
+        float x = s.player.position.x;
+        Host.Frame();
+        Assert.Equal(Scenes.PlayerSpeed * Host.frameTime, s.player.position.x - x, 4);
+        Open(s, s.pauseButton, State.ST_PAUSE);
         Open(s, s.pauseHomeButton, State.ST_HOME);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(s.cats[0].GetComponent<Rigidbody2D>().isKinematic);
