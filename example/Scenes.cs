@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 /// <summary>The main scene's objects that a player presses or looks at.</summary>
@@ -146,6 +147,9 @@ public static class Scenes
         s.noAdsButton = Btn("NoAdsButton", home, null);
         Add<CheckIAPstate>(home.gameObject, "no_ads_button", s.noAdsButton.gameObject);
         s.purchaseManager = Add<PurchaseManager>(home.gameObject, "noAdsButton", s.noAdsButton.gameObject);
+        IAPButton purchase = Add<IAPButton>(s.noAdsButton.gameObject, "productId", "levelpackfoo");
+        purchase.onPurchaseComplete.AddListener(s.purchaseManager.PurchaseComplete);
+        purchase.onPurchaseFailed.AddListener(s.purchaseManager.PurchaseFailed);
         var alvonix = Add<GoToAlvonixPage>(home.gameObject, "androidPlayStore", "https://play.google.com/store/apps/developer?id=YOUR_DEVELOPER_ID",
             "appleAppStore", "https://apps.apple.com/developer/YOUR_DEVELOPER_ID");
         s.moreGamesButton = Btn("MoreGamesButton", home, alvonix.GoToPage);

@@ -2,6 +2,7 @@ using System.Linq;
 using GoogleMobileAds.Api;
 using Heyzap;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 using static Game;
 
@@ -272,12 +273,22 @@ public class JobTests
     {
         MainScene s = Start();
         Assert.True(s.noAdsButton.gameObject.activeSelf);
+        s.noAdsButton.onClick.Invoke();
+        Host.Run(0.1f);
+        Assert.False(SaveManager.NoAds);
         Open(s, s.playButton, State.ST_LEVELSELECT);
         Open(s, s.levelButtons[1], State.ST_GAMEPLAY);
         Assert.Single(BannerView.loaded);
-        s.purchaseManager.PurchaseComplete();
-        Assert.True(SaveManager.NoAds);
+
         Open(s, s.pauseButton, State.ST_PAUSE);
+        Open(s, s.pauseHomeButton, State.ST_HOME);
+        UnityPurchasing.pays = true;
+        s.noAdsButton.onClick.Invoke();
+        Assert.False(SaveManager.NoAds);
+        Host.Frame();
+        Assert.True(SaveManager.NoAds);
+        Open(s, s.playButton, State.ST_LEVELSELECT);
+        Open(s, s.levelButtons[1], State.ST_GAMEPLAY);
         Assert.Empty(BannerView.loaded);
 
         Host.LoadScene(Scenes.Main);

@@ -1,6 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): initialization succeeds on the next frame and the
-// store answers unpaid: nothing is ever bought through it.
+// store answers unpaid: a purchase asked for by the purchase button (IAPButton) fails on a later frame.
+// Only a test's own call may set UnityPurchasing.pays; no start, setting or scene sets it.
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UnityEngine.Purchasing
 {
@@ -44,6 +47,27 @@ namespace UnityEngine.Purchasing
         {
             var store = new Store();
             Host.Later(() => listener.OnInitialized(store, store));
+        }
+
+        /// <summary>False: the store answers unpaid. Only a test's own call sets it.</summary>
+        public static bool pays;
+
+        internal static void Purchase(IAPButton button)
+        {
+            Host.Later(() => (pays ? button.onPurchaseComplete : button.onPurchaseFailed).Invoke());
+        }
+    }
+
+    /// <summary>The purchase button: a click of its object's Button asks the store to buy productId.</summary>
+    public class IAPButton : MonoBehaviour
+    {
+        public string productId;
+        public UnityEvent onPurchaseComplete = new UnityEvent();
+        public UnityEvent onPurchaseFailed = new UnityEvent();
+
+        void Awake()
+        {
+            GetComponent<Button>().onClick.AddListener(() => UnityPurchasing.Purchase(this));
         }
     }
 }
