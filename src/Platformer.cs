@@ -118,9 +118,9 @@ public class Platformer : MonoBehaviour {
     private void FixedUpdate()
     {
         //Fall speed limit
-        if (myRb.velocity.sqrMagnitude >= m_maxFallSpeed* m_maxFallSpeed)
+        if (myRb.velocity.y < -m_maxFallSpeed)
         {
-            myRb.velocity = myRb.velocity.normalized * m_maxFallSpeed;
+            myRb.velocity = new Vector2(myRb.velocity.x, -m_maxFallSpeed);
         }
     }
 

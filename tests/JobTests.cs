@@ -97,6 +97,13 @@ public class JobTests
         Host.Frame();
         Assert.False(s.audioManager.GetGamesoundFor("PurrTop").enabled);
 
+        // Only falling is limited to maxFallSpeed (15 units/s): rising and sideways speed are kept.
+        s.cats[2].GetComponent<Rigidbody2D>().velocity = new Vector2(20, 20);
+        s.cats[1].GetComponent<Rigidbody2D>().velocity = new Vector2(0, -20);
+        Host.Frame();
+        Assert.Equal(new Vector2(20, 20), Velocity(s.cats[2]));
+        Assert.Equal(new Vector2(0, -15), Velocity(s.cats[1]));
+
         Host.PressKey(KeyCode.K);
         Host.Frame();
         Assert.Equal(0.1f, Time.timeScale);
