@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 using static Game;
 
-/// <summary>One test a job (../shared/DESIGN.md), through the example's scenes.</summary>
+/// <summary>One test for each thing the game does, through the example's scenes.</summary>
 public class JobTests
 {
     [Fact]
